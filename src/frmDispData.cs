@@ -13,7 +13,7 @@ namespace SaveFolderWindows
 		private delegate void SetVisibleCallback( Control cParent, Control cControl, bool blVisible ) ;
 
 		frmMain						m_frmMain;
-		nsSDJWin32API.EnumWindows	m_cEnumWindows = null;
+		nsSELTALIAWin32API.EnumWindows	m_cEnumWindows = null;
 
 		/// <summary>
 		/// 必要なデザイナ変数です。
@@ -26,7 +26,7 @@ namespace SaveFolderWindows
 		private System.Windows.Forms.CheckBox checkRestorePosSize;
 		private System.Windows.Forms.CheckBox checkRestoreMinMax;
 
-		nsSDJWin32API.EnumWindows	m_cEnumWindowsNow = null;
+		nsSELTALIAWin32API.EnumWindows	m_cEnumWindowsNow = null;
 		private System.Windows.Forms.Label lblCount;
 
 		public frmDispData( frmMain fMain )
@@ -39,7 +39,7 @@ namespace SaveFolderWindows
 			m_frmMain		= fMain;
 		}	
 
-		public frmDispData( frmMain fMain, ref nsSDJWin32API.EnumWindows cEnumWindows )
+		public frmDispData( frmMain fMain, ref nsSELTALIAWin32API.EnumWindows cEnumWindows )
 		{
 			//
 			// Windows フォーム デザイナ サポートに必要です。
@@ -54,7 +54,7 @@ namespace SaveFolderWindows
 		/// The constructor taking an EnumWindows stores the caller's object, and
 		/// btnOpenFolders_Click writes selection flags back into it.
 		/// </summary>
-		public nsSDJWin32API.EnumWindows EnumWindows
+		public nsSELTALIAWin32API.EnumWindows EnumWindows
 		{
 			set
 			{
@@ -163,7 +163,7 @@ namespace SaveFolderWindows
 
 		private void frmDispData_Load(object sender, System.EventArgs e)
 		{
-			m_cEnumWindowsNow	= new nsSDJWin32API.EnumWindows();
+			m_cEnumWindowsNow	= new nsSELTALIAWin32API.EnumWindows();
 		}
 
 		private void frmDispData_Activated(object sender, System.EventArgs e)

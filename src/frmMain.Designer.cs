@@ -292,6 +292,7 @@ namespace SaveFolderWindows
             this.gridFolders.SelectionMode = C1.Win.C1FlexGrid.SelectionModeEnum.ListBox;
             this.gridFolders.Size = new System.Drawing.Size(753, 334);
             this.gridFolders.TabIndex = 0;
+            this.gridFolders.SelChange += new System.EventHandler(this.gridFolders_SelChange);
             // 
             // frmMain
             // 
