@@ -143,6 +143,7 @@ namespace SaveFolderWindows
             // Setting the row count to 1 keeps only the header row.
             gridFolders.Rows.Count = 1;
             m_iDataCount = 0;
+            lblCount.Text = "Count = 0";
         }
 
         /// <summary>

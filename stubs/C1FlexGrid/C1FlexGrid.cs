@@ -86,10 +86,11 @@ namespace C1.Win.C1FlexGrid
             }
         }
 
+        /// <summary>The row height; DataGridView draws no text in a row shorter than its font and margins.</summary>
         public int DefaultSize
         {
             get { return m_cView.RowTemplate.Height; }
-            set { m_cView.RowTemplate.Height = value; }
+            set { m_cView.RowTemplate.Height = Math.Max(value, m_cView.Font.Height + 5); }
         }
 
         public Row this[int iRow]
