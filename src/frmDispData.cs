@@ -213,6 +213,8 @@ namespace SaveFolderWindows
 		{
 			// Hiding keeps the form and its fields alive for reuse; since ControlBox is off, this
 			// button is the only way to close it.
+			// DialogResult ends ShowDialog first: Mono leaves the owner disabled when a modal form is only hidden.
+			this.DialogResult = DialogResult.Cancel;
 			this.Hide();
 		}
 

@@ -181,6 +181,7 @@ namespace SaveFolderWindows.Tests
             Assert.False(blMinMax);
             Assert.Equal(new[] { szBeta + SUFFIX }, Desktop().Select(aszWindow => aszWindow[2]));
             Assert.Equal("終了しました", m_aszMessages.Last());
+            Assert.True(cMain.Enabled);
         }
 
         [Fact]
