@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 
 namespace nsSDJINIFile
@@ -97,15 +98,7 @@ namespace nsSDJINIFile
             try
             {
                 StringBuilder sbText = new StringBuilder();
-                List<string> aszSections = new List<string>();
-                foreach (string[] aszEntry in m_aszEntries)
-                {
-                    if (aszSections.Exists(szSection => string.Equals(szSection, aszEntry[0], StringComparison.OrdinalIgnoreCase)) == false)
-                    {
-                        aszSections.Add(aszEntry[0]);
-                    }
-                }
-                foreach (string szSection in aszSections)
+                foreach (string szSection in m_aszEntries.Select(aszEntry => aszEntry[0]).Distinct(StringComparer.OrdinalIgnoreCase))
                 {
                     sbText.AppendLine("[" + szSection + "]");
                     foreach (string[] aszEntry in m_aszEntries)
