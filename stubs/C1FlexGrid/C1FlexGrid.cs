@@ -86,11 +86,12 @@ namespace C1.Win.C1FlexGrid
             }
         }
 
-        /// <summary>The row height; DataGridView draws no text in a row shorter than its font and margins.</summary>
+        /// <summary>The row height; DataGridView draws no text in a row shorter than a line of it and the margins,
+        /// and a Japanese line (drawn in a fallback font) is taller than Font.Height.</summary>
         public int DefaultSize
         {
             get { return m_cView.RowTemplate.Height; }
-            set { m_cView.RowTemplate.Height = Math.Max(value, m_cView.Font.Height + 5); }
+            set { m_cView.RowTemplate.Height = Math.Max(value, TextRenderer.MeasureText("日本", m_cView.Font).Height + 5); }
         }
 
         public Row this[int iRow]
