@@ -752,6 +752,12 @@ namespace SaveFolderWindows
 
                             szName = cEnumWindows[iIndex].Name;
                             szName = DelLast(szName);
+                            // A window without a name is not written: LoadFolders skips a blank
+                            // line, which would shift every line after it.
+                            if (szName.Length == 0)
+                            {
+                                continue;
+                            }
                             szClass = cEnumWindows[iIndex].ClassName;
                             iTop = cEnumWindows[iIndex].Top;
                             iLeft = cEnumWindows[iIndex].Left;
@@ -802,8 +808,7 @@ namespace SaveFolderWindows
         /// <returns>true:成功 false:失敗</returns>
         private bool LoadFolders(string szFilename, ref nsSELTALIAWin32API.EnumWindows cEnumWindows)
         {
-            // Returns false only when an exception was caught. A missing file or an empty name
-            // shows a message but still returns true.
+            // Returns false when the name is empty, the file is missing or an exception was caught.
             bool blSucceeded = true;
 
             int iValue = 0;
@@ -828,6 +833,7 @@ namespace SaveFolderWindows
                     if (szFilename.Length < 1)
                     {
                         blProcessing = false;
+                        blSucceeded = false;
                         DispErrorMessage("エラー：保存ファイル名が指定されていません");
                     }
                 }
@@ -838,6 +844,7 @@ namespace SaveFolderWindows
                     {
                         DispErrorMessage("ファイル「" + szFilename + "」はありません。");
                         blProcessing = false;
+                        blSucceeded = false;
                     }
                 }
 
@@ -846,7 +853,7 @@ namespace SaveFolderWindows
                 {
                     // Any previous contents are cleared before reading, so a missing file or empty
                     // name leaves the earlier data in place. Those cases return early, before this
-                    // point, and still report success.
+                    // point, and report failure.
                     cEnumWindows.ClearData();
 
                     //使用する文字コードが分かっている場合は第2引数に指定する
@@ -1541,14 +1548,14 @@ namespace SaveFolderWindows
         {
             string szResult = "";
 
-            // The suffix is removed only when it ends the name. The check relies on LastIndexOf:
+            // Only a suffix that ends the name is removed. The check relies on LastIndexOf:
             // the suffix counts as trailing when its last occurrence starts exactly at length
             // minus suffix length.
-            if (szName.LastIndexOf(EXPLORER_ADD_NAME_LAST) ==
+            if (szName.Length >= EXPLORER_ADD_NAME_LAST.Length &&
+                szName.LastIndexOf(EXPLORER_ADD_NAME_LAST) ==
                 (szName.Length - EXPLORER_ADD_NAME_LAST.Length))
             {
-                string szReplace = "";
-                szResult = szName.Replace(EXPLORER_ADD_NAME_LAST, szReplace);
+                szResult = szName.Substring(0, szName.Length - EXPLORER_ADD_NAME_LAST.Length);
             }
             else
             {
@@ -1658,12 +1665,13 @@ namespace SaveFolderWindows
                     //フルパスに変換する
                     szDataFilename = System.IO.Path.GetFullPath(szDataFilename);
 
-                    // The return value is not checked, so a failed load leaves the previous
-                    // contents of m_cEnumWindowsOpen to be opened.
-                    LoadFolders(szDataFilename, ref m_cEnumWindowsOpen);
-
-                    //フォルダを開く
-                    OpenWindows(m_cEnumWindowsOpen);
+                    // A failed load leaves the previous contents of m_cEnumWindowsOpen, so
+                    // nothing is opened then.
+                    if (LoadFolders(szDataFilename, ref m_cEnumWindowsOpen))
+                    {
+                        //フォルダを開く
+                        OpenWindows(m_cEnumWindowsOpen);
+                    }
 
                     //一覧の最新の状態に更新
                     GetWindowList();
