@@ -1174,7 +1174,7 @@ namespace SaveFolderWindows
                 if (cControl.InvokeRequired)
                 {
                     //スレッドセーフな呼び出し
-                    SetVisibleCallback cEnabledControl =
+                    SetVisibleCallback dSetVisible =
                         new SetVisibleCallback(this.SetVisible);
 
                     //cParentが破棄された後、BeginInvokeを呼び出すとエラーが発生するため
@@ -1183,7 +1183,7 @@ namespace SaveFolderWindows
 
                     if (cParent.IsDisposed == false)
                     {
-                        cParent.BeginInvoke(cEnabledControl,
+                        cParent.BeginInvoke(dSetVisible,
                             new object[] { cParent, cControl, blVisible });
                     }
                 }
@@ -1285,7 +1285,7 @@ namespace SaveFolderWindows
             string szName, szName2;
             IntPtr hWindow;
             nsSELTALIAWin32API.WINDOWPLACEMENT sWindowPlacement;
-            bool blWindowNameExists;
+            bool blWindowNotOpen;
 
             nsSELTALIAWin32API.EnumWindows cEnumWindows2 = new nsSELTALIAWin32API.EnumWindows();
 
@@ -1341,7 +1341,7 @@ namespace SaveFolderWindows
                         szClassName = cEnumWindows[iIndexOld].ClassName;
                         szWindowName = cEnumWindows[iIndexOld].Name;
 
-                        blWindowNameExists = true;
+                        blWindowNotOpen = true;
                         iWinCount = cEnumWindows2.DataCount;
                         szName = DelLast(szWindowName);
 
@@ -1349,21 +1349,21 @@ namespace SaveFolderWindows
                         {
                             szName2 = DelLast(cEnumWindows2[iIndex2].Name);
 
-                            // A match here means the saved folder is already open, so the flag is
-                            // cleared and the folder will not be opened again. Despite its name,
-                            // blWindowNameExists ends up true only when no open window has the
+                            // A match here means the saved folder is already open: the flag is
+                            // cleared and the folder will not be opened again, so
+                            // blWindowNotOpen stays true only when no open window has the
                             // same title. Titles are compared case-insensitively, after the " -
                             // エクスプローラー" suffix is stripped from both sides.
                             if (szName.ToUpper() == szName2.ToUpper())
                             {
-                                blWindowNameExists = false;
+                                blWindowNotOpen = false;
                             }
                         }
 
                         // Entries with an empty name are neither opened nor placed.
                         if (szWindowName.Length > 0)
                         {
-                            if (blWindowNameExists)
+                            if (blWindowNotOpen)
                             {
                                 //ウィンドウを開く
                                 lblCurrent.Text = szWindowName;
