@@ -7,7 +7,7 @@ using Xunit;
 
 namespace SaveFolderWindows.Tests
 {
-    /// <summary>The rules that the jobs rest on.</summary>
+    /// <summary>The rules that the buttons rest on.</summary>
     public class RuleTests : ProgramTest
     {
         /// <summary>The names that the saved-list dialog shows for a data file.</summary>

@@ -7,8 +7,8 @@ using Xunit;
 
 namespace SaveFolderWindows.Tests
 {
-    /// <summary>One test a job of the program, through its buttons.</summary>
-    public class JobTests : ProgramTest
+    /// <summary>The program's work, through its buttons.</summary>
+    public class ButtonTests : ProgramTest
     {
         [Fact]
         public void Start_ListsOnlyExplorerWindowsSortedWithoutSuffix()
